@@ -260,8 +260,8 @@ namespace eData_Manager
         }
 
         /// <summary>
-        /// A short name is rejected if any row in centres already has it. The box is then cleared
-        /// and refocused.
+        /// A short name is rejected if another row in centres already has it; the row of this
+        /// centre (cid is centreID) does not count. The box is then cleared and refocused.
         /// </summary>
         private void txtCentreShortName_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -279,7 +279,9 @@ namespace eData_Manager
                     cmd.Parameters.Add(p_cnameShort);
                     SqlDataReader read = cmd.ExecuteReader();
 
-                    if (read.Read())
+                    // select * returns cid first. cid is unique, so when the first row is this
+                    // centre's own, any second row is another centre's.
+                    if (read.Read() && (Convert.ToInt32(read.GetValue(0)) != centreID || read.Read()))
                     {
                         MessageBox.Show("This Centre Short name is already reserved. Try Another One");
                         txtCentreShortName.Text = "";
