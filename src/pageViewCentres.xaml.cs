@@ -1,119 +1,168 @@
 using System;
-using System.Linq;
+using System.Data;
+using System.Data.SqlClient;
 using System.Windows;
 using System.Windows.Controls;
-using System.Data.SqlClient;
-using System.Data;
+
 
 namespace eData_Manager
 {
     /// <summary>
-    /// Interaction logic for pageViewAllUsers.xaml
+    /// Interaction logic for pageViewCentres.xaml
     /// </summary>
-    public partial class pageViewAllUsers : Page
+    public partial class pageViewCentres : Page
     {
         /// <summary>
-        /// -1 means no user is selected. The delete button checks for it, and a failed selection or
-        /// a failed delete sets it back.
+        /// cid stays -1 while no centre is selected, and each button checks for that before acting.
         /// </summary>
-        int uid = -1;
-        string uname = "";
-        public pageViewAllUsers()
+        int cid = -1;
+        string cNameFull = "", cNameShort = "";
+        public pageViewCentres()
         {
             InitializeComponent();
         }
-
-        private void Page_Loaded(object sender, RoutedEventArgs e)
-        {
-            getUsers();
-           
-        }
-
-        private void getUsers()
+        private void getCentres()
         {
             try
             {
-                // All pages share one connection. It is opened only when closed and is not closed
-                // here, so other pages can reuse it.
-                if (garvozaConnection.garvozaConnecRemote.State == ConnectionState.Closed)
+                // The shared connection is reused across pages and left open, so it is opened only
+                // when currently closed.
+                if (garvozaConnection.garvozaConnecRemote.State == System.Data.ConnectionState.Closed)
                     garvozaConnection.garvozaConnecRemote.Open();
-                SqlDataAdapter da = new SqlDataAdapter();
 
-                // Both queries leave out superadmin rows, so those accounts never appear here and
-                // cannot be deleted from this page. Only a superadmin sees every column.
-                if (MainWindow.userRights == "superadmin")
-                {
-                      da = new SqlDataAdapter("select *  from smsusers where urights<>'superadmin'", garvozaConnection.garvozaConnecRemote);
-                }
+                SqlDataAdapter sda=null;
+
+                // Only the superadmin role sees every centre; any other user sees only the rows
+                // whose createdby matches their user name.
+                if(MainWindow.userRights=="superadmin")
+                     sda = new SqlDataAdapter("select * from centres ", garvozaConnection.garvozaConnecRemote);
                 else
-                 da = new SqlDataAdapter("select uid,uname,ulocation,urights  from smsusers where urights<>'superadmin'", garvozaConnection.garvozaConnecRemote);
+                {
+                    sda= new SqlDataAdapter("select * from centres where createdby=@createdby",garvozaConnection.garvozaConnecRemote);
+                    sda.SelectCommand.Parameters.AddWithValue("@createdby", (object)MainWindow.userName ?? "");
+                }
 
-
-                DataSet ds = new DataSet();
-                da.Fill(ds, "smsUsers");
+                System.Data.DataSet ds = new System.Data.DataSet();
+                sda.Fill(ds, "centres");
                 dataGridView.ItemsSource = ds.Tables[0].AsDataView();
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
             }
-            
         }
 
-        /// <summary>
-        /// Clearing the selection leaves SelectedItem null, so reading dr.Row throws. The catch
-        /// then resets uid to -1.
-        /// </summary>
+        private void Page_Loaded(object sender, RoutedEventArgs e)
+        {
+            // The balance button starts disabled in the markup and is enabled here only for the
+            // superadmin role.
+            if (MainWindow.userRights == "superadmin")
+                btnUpdateSMSBalance.IsEnabled = true;
+            getCentres();
+        }
+
         private void dataGridView_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             try
             {
-                DataRowView dr = (DataRowView)dataGridView.SelectedItem;
-                int index = dataGridView.CurrentCell.Column.DisplayIndex;
-                // This expects uid in the first column and uname in the second. With "select *",
-                // that depends on the column order of smsusers.
-                uid = Convert.ToInt32(dr.Row.ItemArray[0].ToString());
-                uname = dr.Row.ItemArray[1].ToString();
+                System.Data.DataRowView dRow = (System.Data.DataRowView)dataGridView.SelectedItem;
+                int column = dataGridView.CurrentCell.Column.DisplayIndex;
+                // The first three columns of the centres table are read by position as id, short
+                // name and full name, so reordering the table's columns or the select list breaks
+                // this mapping.
+                cid = Convert.ToInt32(dRow.Row.ItemArray[0].ToString());
+                cNameShort = dRow.Row.ItemArray[1].ToString();
+                cNameFull = dRow.Row.ItemArray[2].ToString();
             }
-            catch (Exception ex)
+            catch(Exception)
             {
-                uid = -1;
+                // A selection cleared after a refresh leaves SelectedItem or CurrentCell null, and
+                // the resulting exception resets cid so every action reports that no centre is
+                // selected.
+                cid = -1;
             }
         }
-
         private void btnDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (uid != -1)
+            if (cid != -1)
             {
-                MessageBoxResult mbr = MessageBox.Show("Are your sure want to delete '" + uname+"'?", "Delete User", MessageBoxButton.YesNo, MessageBoxImage.Exclamation);
-
-                if (mbr == MessageBoxResult.Yes)
+                MessageBoxResult res = MessageBox.Show("Are you sure want to Delete '" + cNameFull + "' Centre??", "Delete", MessageBoxButton.YesNo, MessageBoxImage.Exclamation, MessageBoxResult.No);
+                if (res == MessageBoxResult.Yes)
                 {
                     try
                     {
-                        if (garvozaConnection.garvozaConnecRemote.State == ConnectionState.Closed)
+                        if (garvozaConnection.garvozaConnecRemote.State == System.Data.ConnectionState.Closed)
                             garvozaConnection.garvozaConnecRemote.Open();
-                        SqlCommand cmd = new SqlCommand("delete from smsusers where uid=" + uid,garvozaConnection.garvozaConnecRemote);
-                        cmd.ExecuteNonQuery();
+                        // The centre row is deleted first and the users second with no
+                        // transaction, so a failure on the second delete leaves the centre gone
+                        // and its users in place.
+                        SqlCommand scom = new SqlCommand("delete  from centres where cid=" + cid, garvozaConnection.garvozaConnecRemote);
+                        scom.ExecuteNonQuery();
+                        // Messaging users are linked to a centre by its short name, not its id, so
+                        // they are removed by matching ulocation against the short name captured
+                        // at selection.
+                        scom.CommandText = "delete from smsusers where ulocation=@ulocation";
+                        scom.Parameters.AddWithValue("@ulocation", (object)cNameShort ?? "");
+                        scom.ExecuteNonQuery();
                         MessageBox.Show("Successfully Deleted");
-                        // Reload the grid so the deleted row no longer shows.
-                        getUsers();
-
-
+                        getCentres();
                     }
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.Message);
-                        uid = -1;
                     }
                 }
-                
             }
             else
-                MessageBox.Show("No user is selected");
-
-            
+                MessageBox.Show("No centre is selected");
         }
-        
+        private void btnViewUsers_Click(object sender, RoutedEventArgs e)
+        {
+            if (cid != -1)
+            {
+                WindowViewUsers winViewUser = new WindowViewUsers(cNameShort);
+                winViewUser.ShowDialog();
+            }
+            else
+                MessageBox.Show("No centre is selected");
+        }
+
+        private void btnUpdate_Click(object sender, RoutedEventArgs e)
+        {
+            if (cid != -1)
+            {
+                windowUpdateCentre winUpdateCenter = new windowUpdateCentre(cid);
+                winUpdateCenter.ShowDialog();
+                // The grid is reloaded after the dialog closes so edits made there appear in the
+                // list.
+                getCentres();
+            }
+            else
+                MessageBox.Show("No centre is selected");
+
+        }
+
+        private void btnViewInfo_Click(object sender, RoutedEventArgs e)
+        {
+            if (cid != -1)
+            {
+                windowViewCentreInfo wind = new windowViewCentreInfo(cNameShort);
+                wind.ShowDialog();
+            }
+            else
+                System.Windows.MessageBox.Show("No centre is selected");
+        }
+
+        private void btnUpdateSMSBalance_Click(object sender, RoutedEventArgs e)
+        {
+            if (cid != -1)
+            {
+                windowUpdateSMSBalnce wind = new windowUpdateSMSBalnce(cid,cNameFull);
+                wind.ShowDialog();
+                getCentres();
+            }
+            else
+                System.Windows.MessageBox.Show("No centre is selected");
+        }
     }
 }
