@@ -1,11 +1,12 @@
 -- The tables and columns that the program reads and writes, for SQL Server.
 -- Run it into an empty database: sqlcmd -S localhost -E -d eDataManager -i schema.sql
 
--- The accounts that sign in to the program (windowLogin, windowChangePassword).
+-- The accounts that sign in to the program (windowLogin, windowChangePassword). upass holds the
+-- password's salted hash (windowLogin.hashPassword), never the password itself.
 create table edataManagerUsers (
     uid int identity(1,1) primary key,
     uname nvarchar(50) not null,
-    upass nvarchar(50) not null,
+    upass nvarchar(100) not null,
     urights nvarchar(20) not null
 );
 

@@ -42,7 +42,8 @@ namespace eData_Manager
                             if (garvozaConnection.garvozaConnecRemote.State == ConnectionState.Closed)
                                 garvozaConnection.garvozaConnecRemote.Open();
 
-                            SqlParameter p_pass = new SqlParameter("uPass", passNew.Password);
+                            // upass holds the new password's salted hash, never the password itself.
+                            SqlParameter p_pass = new SqlParameter("uPass", windowLogin.hashPassword(passNew.Password));
                             // This updates only the logged-in account's row in edataManagerUsers.
                             SqlCommand cmd = new SqlCommand("update edataManagerUsers set upass=@uPass where uid=" + MainWindow.userID, garvozaConnection.garvozaConnecRemote);
                             cmd.Parameters.Add(p_pass);

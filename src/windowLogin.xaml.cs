@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Data.SqlClient;
 using System.Data;
+using System.Security.Cryptography;
 namespace eData_Manager
 {
     /// <summary>
@@ -16,8 +17,9 @@ namespace eData_Manager
         }
 
         /// <summary>
-        /// The account is read by name and its password compared here, so the comparison is
-        /// case-sensitive. On a match MainWindow keeps the account for the rest of the session.
+        /// The account is read by name and the typed password checked here against its stored
+        /// hash, so the check is case-sensitive. On a match MainWindow keeps the account, with the
+        /// typed password, for the rest of the session.
         /// </summary>
         private void btnLogin_Click(object sender, RoutedEventArgs e)
         {
@@ -35,11 +37,11 @@ namespace eData_Manager
                 SqlDataReader read = cmd.ExecuteReader();
 
                 bool valid = false;
-                if (read.Read() && read.GetValue(2).ToString() == passPassword.Password)
+                if (read.Read() && checkPassword(passPassword.Password, read.GetValue(2).ToString()))
                 {
                     MainWindow.userID = Convert.ToInt32(read.GetValue(0));
                     MainWindow.userName = read.GetValue(1).ToString();
-                    MainWindow.userPass = read.GetValue(2).ToString();
+                    MainWindow.userPass = passPassword.Password;
                     MainWindow.userRights = read.GetValue(3).ToString();
                     valid = true;
                 }
@@ -57,6 +59,25 @@ namespace eData_Manager
             {
                 MessageBox.Show(ex.Message);
             }
+        }
+
+        /// <summary>
+        /// upass holds "salt:hash" in Base64, never the password itself: PBKDF2 (HMAC-SHA256,
+        /// 10000 rounds) of the password with a random 16-byte salt.
+        /// </summary>
+        public static string hashPassword(string pass)
+        {
+            using (Rfc2898DeriveBytes kdf = new Rfc2898DeriveBytes(pass, 16, 10000, HashAlgorithmName.SHA256))
+                return Convert.ToBase64String(kdf.Salt) + ":" + Convert.ToBase64String(kdf.GetBytes(32));
+        }
+
+        private static bool checkPassword(string pass, string stored)
+        {
+            string[] parts = stored.Split(':');
+            if (parts.Length != 2)
+                return false;
+            using (Rfc2898DeriveBytes kdf = new Rfc2898DeriveBytes(pass, Convert.FromBase64String(parts[0]), 10000, HashAlgorithmName.SHA256))
+                return Convert.ToBase64String(kdf.GetBytes(32)) == parts[1];
         }
     }
 }
