@@ -117,7 +117,7 @@ namespace eData_Manager
                         garvozaConnection.garvozaConnecRemote.Open();
                     SqlCommand cmdcentres = new SqlCommand("=", garvozaConnection.garvozaConnecRemote);
 
-                    SqlParameter p_cnamefull1 = new SqlParameter("cNameShort", txtCentreShortName.Text);
+                    SqlParameter p_cnameShort = new SqlParameter("cNameShort", txtCentreShortName.Text);
                     SqlParameter p_cnamefull = new SqlParameter("cNameFull", txtFullName.Text);
 
                     SqlParameter p_cEmail = new SqlParameter("owneremail", txtEmail.Text);
@@ -128,7 +128,7 @@ namespace eData_Manager
                     // as month-day-year without padding: 5 March 2019 becomes "3-5-2019". SQL
                     // Server reads that literal correctly only under a month-day-year date format.
                     DateTime estDate=Convert.ToDateTime(dateTimeJoinDate.Text);
-                    string estmonth=estDate.Month+"-"+estDate.Day+"-"+estDate.Year;
+                    string strEstDate=estDate.Month+"-"+estDate.Day+"-"+estDate.Year;
 
                     DateTime dtu = Convert.ToDateTime(dateTimeValidityUpto.Text);
                     string dtUpto = dtu.Month + "-" + dtu.Day + "-" + dtu.Year;
@@ -169,20 +169,20 @@ namespace eData_Manager
                         if (dateTimeOwnerDOB.Text != "")
                         {
                             cmdcentres.CommandText = "update centres set cNameShort=@cNameShort,cNameFull=@cNameFull,cOwnerName=@cOwnerName," +
-                          "ownercont=@ownercont,owneremail=@owneremail,caddress=@caddress,establishdate='" + estmonth + "',cValidityUpto='" + dtUpto +
+                          "ownercont=@ownercont,owneremail=@owneremail,caddress=@caddress,establishdate='" + strEstDate + "',cValidityUpto='" + dtUpto +
                           "',ownerDob='" + strDOB + "',issmsallowed='" + issms + "',centrenameforsms=@centreNameForSMS,senderid=@senderID," +
                           "centrecont1=@cont1,centrecont2=@cont2 where cid=" + centreID;
                         }
                         else
                         {
                             cmdcentres.CommandText = "update centres set cNameShort=@cNameShort,cNameFull=@cNameFull,cOwnerName=@cOwnerName," +
-                          "ownercont=@ownercont,owneremail=@owneremail,caddress=@caddress,establishdate='" + estmonth + "',cValidityUpto='" + dtUpto +
+                          "ownercont=@ownercont,owneremail=@owneremail,caddress=@caddress,establishdate='" + strEstDate + "',cValidityUpto='" + dtUpto +
                           "',issmsallowed='" + issms + "',centrenameforsms=@centreNameForSMS,senderid=@senderID," +
                           "centrecont1=@cont1,centrecont2=@cont2 where cid=" + centreID;
                         }
                         // SqlClient binds parameters by name, so the order they are added in does
                         // not matter.
-                        cmdcentres.Parameters.Add(p_cnamefull1);
+                        cmdcentres.Parameters.Add(p_cnameShort);
                         cmdcentres.Parameters.Add(p_cnamefull);
                         cmdcentres.Parameters.Add(p_ownername);
                         cmdcentres.Parameters.Add(p_ownercont);
