@@ -39,7 +39,7 @@ namespace eData_Manager
                 else
                 {
                     sda= new SqlDataAdapter("select * from centres where createdby=@createdby",garvozaConnection.garvozaConnecRemote);
-                    sda.SelectCommand.Parameters.AddWithValue("@createdby", (object)MainWindow.userName ?? "");
+                    sda.SelectCommand.Parameters.AddWithValue("@createdby", MainWindow.userName ?? "");
                 }
 
                 System.Data.DataSet ds = new System.Data.DataSet();
@@ -102,7 +102,7 @@ namespace eData_Manager
                         // they are removed by matching ulocation against the short name captured
                         // at selection.
                         scom.CommandText = "delete from smsusers where ulocation=@ulocation";
-                        scom.Parameters.AddWithValue("@ulocation", (object)cNameShort ?? "");
+                        scom.Parameters.AddWithValue("@ulocation", cNameShort ?? "");
                         scom.ExecuteNonQuery();
                         MessageBox.Show("Successfully Deleted");
                         getCentres();
