@@ -37,7 +37,7 @@ namespace eData_Manager
                 // here, so other pages can reuse it.
                 if (garvozaConnection.garvozaConnecRemote.State == ConnectionState.Closed)
                     garvozaConnection.garvozaConnecRemote.Open();
-                SqlDataAdapter da = new SqlDataAdapter();
+                SqlDataAdapter da;
 
                 // Both queries leave out superadmin rows, so those accounts never appear here and
                 // cannot be deleted from this page. Only a superadmin sees every column.
@@ -75,7 +75,7 @@ namespace eData_Manager
                 uid = Convert.ToInt32(dr.Row.ItemArray[0].ToString());
                 uname = dr.Row.ItemArray[1].ToString();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 uid = -1;
             }

@@ -91,7 +91,7 @@ namespace eData_Manager
                     if (ii < 0)
                         Convert.ToInt32("saf");
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     MessageBox.Show("Please enter a valid number");
                     txtNewBal.Text = "";
