@@ -67,8 +67,10 @@ namespace eData_Manager
         /// </summary>
         public static string hashPassword(string pass)
         {
-            using (Rfc2898DeriveBytes kdf = new Rfc2898DeriveBytes(pass, 16, 10000, HashAlgorithmName.SHA256))
-                return Convert.ToBase64String(kdf.Salt) + ":" + Convert.ToBase64String(kdf.GetBytes(32));
+            byte[] salt = new byte[16];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+                rng.GetBytes(salt);
+            return Convert.ToBase64String(salt) + ":" + derive(pass, salt);
         }
 
         private static bool checkPassword(string pass, string stored)
@@ -76,8 +78,16 @@ namespace eData_Manager
             string[] parts = stored.Split(':');
             if (parts.Length != 2)
                 return false;
-            using (Rfc2898DeriveBytes kdf = new Rfc2898DeriveBytes(pass, Convert.FromBase64String(parts[0]), 10000, HashAlgorithmName.SHA256))
-                return Convert.ToBase64String(kdf.GetBytes(32)) == parts[1];
+            return derive(pass, Convert.FromBase64String(parts[0])) == parts[1];
+        }
+
+        /// <summary>
+        /// The one place that holds the hash's settings, so hashPassword and checkPassword agree.
+        /// </summary>
+        private static string derive(string pass, byte[] salt)
+        {
+            using (Rfc2898DeriveBytes kdf = new Rfc2898DeriveBytes(pass, salt, 10000, HashAlgorithmName.SHA256))
+                return Convert.ToBase64String(kdf.GetBytes(32));
         }
     }
 }
